@@ -1,0 +1,10 @@
+namespace Com.Google.Android.Gms.Common.Api
+{
+  /// <summary>
+  /// Every result type exposes its Status through this interface.
+  /// </summary>
+  public interface Result
+  {
+    Status getStatus();
+  }
+}

@@ -1,0 +1,10 @@
+namespace SimpleJSON {
+    /// <summary>
+    /// Thin static entry point; all parsing is delegated to JSONNode.Parse.
+    /// </summary>
+    public static class JSON {
+        public static JSONNode Parse(string aJSON) {
+            return JSONNode.Parse(aJSON);
+        }
+    }
+}
