@@ -1,7 +1,7 @@
 /// <summary>
 /// Event keys are plain strings, so senders and listeners must use identical values.
 /// </summary>
-public static class EventName {
+public static class EventDefine {
     public const string PurchaseFinish = "PurchaseFinish";
     public const string PurchaseStart = "PurchaseStart";
 
