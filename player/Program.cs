@@ -1,0 +1,160 @@
+// The Unity player's part: registers the scenes, loads Boot, runs frames and turns typed lines into
+// taps, key presses and calls. One frame runs after each command.
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public static class Player
+{
+    public const float Frame = 1f / 60;
+
+    static void Main()
+    {
+        CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+        Start();
+        string line;
+        while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
+        {
+            Run(line);
+        }
+    }
+
+    /// <summary>Registers the scenes and loads Boot, as the player does at launch.</summary>
+    public static void Start()
+    {
+        Scenes.Register();
+        SceneManager.LoadScene("Boot");
+        Host.Step(Frame);
+    }
+
+    /// <summary>Runs one command line, then one frame. A bad command or path prints why.</summary>
+    public static void Run(string line)
+    {
+        var words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        try
+        {
+            switch (words.FirstOrDefault())
+            {
+                case null:
+                    return;
+                case "tap":
+                    if (!Host.Click(Find(words[1])))
+                    {
+                        Console.WriteLine("not active: " + words[1]);
+                    }
+                    break;
+                case "key":
+                    Host.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true));
+                    break;
+                case "wait":
+                    for (int i = (int)Math.Round(float.Parse(words[1]) / Frame); i > 1; i--)
+                    {
+                        Host.Step(Frame);
+                    }
+                    break;
+                case "call":
+                    Call(Find(words[1]), words[2], words.Skip(3).ToArray());
+                    break;
+                case "scene":
+                    SceneManager.LoadScene(words[1]);
+                    break;
+                case "screen":
+                    foreach (var root in Host.Roots)
+                    {
+                        Print(root, "");
+                    }
+                    break;
+                default:
+                    Console.WriteLine("unknown command: " + words[0]);
+                    return;
+            }
+            Host.Step(Frame);
+        }
+        catch (Exception e)
+        {
+            Console.WriteLine("error: " + (e.InnerException ?? e).Message);
+        }
+    }
+
+    /// <summary>A hierarchy path such as Canvas/MenuPause/Sound; a number picks a child by index.</summary>
+    public static GameObject Find(string path)
+    {
+        var names = path.Split('/');
+        var go = Host.Roots.FirstOrDefault(r => r.name == names[0]);
+        foreach (var name in names.Skip(1))
+        {
+            var children = go?.transform.Cast<Transform>().ToList();
+            go = int.TryParse(name, out var i) ? children?.ElementAtOrDefault(i)?.gameObject : children?.FirstOrDefault(c => c.name == name)?.gameObject;
+        }
+        return go ?? throw new ArgumentException("no object at " + path);
+    }
+
+    static void Call(GameObject go, string target, string[] args)
+    {
+        var parts = target.Split('.');
+        var component = FindComponent(go, parts[0]);
+        var method = component.GetType().GetMethods().FirstOrDefault(m => m.Name == parts[1] && m.GetParameters().Length >= args.Length && m.GetParameters().Skip(args.Length).All(p => p.IsOptional))
+            ?? throw new ArgumentException("no method " + target + " taking " + args.Length + " arguments");
+        var values = method.GetParameters().Select((p, i) => i >= args.Length ? p.DefaultValue : p.ParameterType.IsEnum ? Enum.Parse(p.ParameterType, args[i]) : Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
+        var result = method.Invoke(component, values);
+        if (method.ReturnType != typeof(void))
+        {
+            Console.WriteLine(result);
+        }
+    }
+
+    static Component FindComponent(GameObject go, string typeName)
+    {
+        var found = typeof(Host).Assembly.GetTypes().Concat(typeof(ZoomButtonCtrl).Assembly.GetTypes()).FirstOrDefault(t => t.Name == typeName);
+        return found == null ? throw new ArgumentException("no component " + typeName) : (Component)typeof(GameObject).GetMethod("GetComponent").MakeGenericMethod(found).Invoke(go, null) ?? throw new ArgumentException("no " + typeName + " on " + go.name);
+    }
+
+    /// <summary>The renderer's stand-in: the active hierarchy with what each object shows.</summary>
+    static void Print(GameObject go, string indent)
+    {
+        if (!go.activeSelf)
+        {
+            return;
+        }
+        var t = go.transform;
+        var line = indent + go.name;
+        foreach (var c in go.GetComponents<Component>())
+        {
+            switch (c)
+            {
+                case Text text:
+                    line += " \"" + text.text.Replace("\n", "\\n") + "\" " + text.color;
+                    break;
+                case Image image:
+                    line += " image " + (image.sprite?.name ?? "-") + " " + image.color + (image.fillAmount < 1 ? " fill " + image.fillAmount.ToString("0.00") : "") + (image.enabled ? "" : " (off)");
+                    break;
+                case SpriteRenderer sprite:
+                    line += " sprite " + (sprite.sprite?.name ?? "-") + " " + sprite.color;
+                    break;
+                case CanvasGroup group when group.alpha < 1:
+                    line += " alpha " + group.alpha.ToString("0.00");
+                    break;
+                case Camera camera:
+                    line += " background " + camera.backgroundColor;
+                    break;
+            }
+        }
+        if (t.localScale.x != 1 || t.localScale.y != 1)
+        {
+            line += " scale " + t.localScale;
+        }
+        if (t.localRotation.eulerAngles.z != 0)
+        {
+            line += " rotation " + t.localRotation.eulerAngles.z.ToString("0.#");
+        }
+        Console.WriteLine(line);
+        foreach (Transform child in t)
+        {
+            Print(child.gameObject, indent + "  ");
+        }
+    }
+}
