@@ -44,7 +44,7 @@ public static class Player
                 case "tap":
                     if (!Host.Click(Find(words[1])))
                     {
-                        Console.WriteLine("not active: " + words[1]);
+                        Host.Print("not active: " + words[1]);
                     }
                     break;
                 case "key":
@@ -69,14 +69,14 @@ public static class Player
                     }
                     break;
                 default:
-                    Console.WriteLine("unknown command: " + words[0]);
+                    Host.Print("unknown command: " + words[0]);
                     return;
             }
             Host.Step(Frame);
         }
         catch (Exception e)
         {
-            Console.WriteLine("error: " + (e.InnerException ?? e).Message);
+            Host.Print("error: " + (e.InnerException ?? e).Message);
         }
     }
 
