@@ -19,10 +19,12 @@ public abstract class GameTest : IDisposable
         Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", prefs);
     }
 
-    /// <summary>Boots to Battle; a second call restarts the game on the same saved data.</summary>
-    protected static void Boot()
+    /// <summary>Boots to Battle; a second call restarts the game on the same saved data. setup runs
+    /// on the clean world, before the first frame.</summary>
+    protected static void Boot(Action setup = null)
     {
         Host.Reset();
+        setup?.Invoke();
         Player.Start();
         Play("wait 0.1");
     }

@@ -259,6 +259,9 @@ public class MenuTests : GameTest
         Play("call Battle BattleCtrl.GameOver", "wait 1.5");
         Assert.Equal(expected == "MenuRate", Active("Canvas/MenuRate"));
         Assert.Equal(expected == "interstitial" ? 1 : 0, Printed("Ad: interstitial shown"));
+        var battle = BattleCtrl.Instance;
+        Play("key escape", "wait 0.1");
+        Assert.Equal(expected != "MenuRate", battle != BattleCtrl.Instance);
     }
 
     [Fact]
