@@ -23,12 +23,15 @@ public static class Player
         }
     }
 
-    /// <summary>Registers the scenes and loads Boot, as the player does at launch.</summary>
+    /// <summary>Registers the scenes, loads Boot and runs the frames in which it hands over to Battle.</summary>
     public static void Start()
     {
         Scenes.Register();
         SceneManager.LoadScene("Boot");
-        Host.Step(Frame);
+        for (int i = 0; i < 6; i++)
+        {
+            Host.Step(Frame);
+        }
     }
 
     /// <summary>Runs one command line, then one frame. A bad command or path prints why.</summary>

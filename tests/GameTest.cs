@@ -26,7 +26,6 @@ public abstract class GameTest : IDisposable
         Host.Reset();
         setup?.Invoke();
         Player.Start();
-        Play("wait 0.1");
     }
 
     protected static void Play(params string[] lines)
