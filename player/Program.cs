@@ -1,6 +1,7 @@
 // The Unity player's part: registers the scenes, loads Boot, runs frames and turns typed lines into
 // taps, key presses and calls. One frame runs after each command.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
@@ -87,13 +88,19 @@ public static class Player
     public static GameObject Find(string path)
     {
         var names = path.Split('/');
-        var go = Host.Roots.FirstOrDefault(r => r.name == names[0]);
+        var go = Named(Host.Roots, names[0]);
         foreach (var name in names.Skip(1))
         {
-            var children = go?.transform.Cast<Transform>().ToList();
-            go = int.TryParse(name, out var i) ? children?.ElementAtOrDefault(i)?.gameObject : children?.FirstOrDefault(c => c.name == name)?.gameObject;
+            var children = go?.transform.Cast<Transform>().Select(c => c.gameObject).ToList();
+            go = int.TryParse(name, out var i) ? children?.ElementAtOrDefault(i) : Named(children, name);
         }
         return go ?? throw new ArgumentException("no object at " + path);
+    }
+
+    /// <summary>As GameObject.Find, an active object of that name first; else an inactive one.</summary>
+    static GameObject Named(IEnumerable<GameObject> objects, string name)
+    {
+        return objects?.Where(o => o.name == name).OrderBy(o => !o.activeSelf).FirstOrDefault();
     }
 
     static void Call(GameObject go, string target, string[] args)
@@ -136,7 +143,7 @@ public static class Player
                     line += " image " + (image.sprite?.name ?? "-") + " " + image.color + (image.fillAmount < 1 ? " fill " + image.fillAmount.ToString("0.00") : "") + (image.enabled ? "" : " (off)");
                     break;
                 case SpriteRenderer sprite:
-                    line += " sprite " + (sprite.sprite?.name ?? "-") + " " + sprite.color;
+                    line += " sprite " + (sprite.sprite?.name ?? "-") + " " + sprite.color + (sprite.sortingLayerName != "Default" ? " layer " + sprite.sortingLayerName : "");
                     break;
                 case CanvasGroup group when group.alpha < 1:
                     line += " alpha " + group.alpha.ToString("0.00");
@@ -145,6 +152,11 @@ public static class Player
                     line += " background " + camera.backgroundColor;
                     break;
             }
+        }
+        Vector3 position = t is RectTransform rect ? rect.anchoredPosition : t.localPosition;
+        if (position.x != 0 || position.y != 0 || position.z != 0)
+        {
+            line += " position " + (t is RectTransform ? ((Vector2)position).ToString() : position.ToString());
         }
         if (t.localScale.x != 1 || t.localScale.y != 1)
         {
