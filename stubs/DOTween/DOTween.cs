@@ -285,22 +285,28 @@ namespace DG.Tweening
 
         public static Tweener DOFade(this SpriteRenderer target, float endValue, float duration)
         {
-            return new Tweener(target, () => new Vector3(target.color.a, 0), v => target.color = new Color(target.color.r, target.color.g, target.color.b, v.x), new Vector3(endValue, 0), duration);
+            return Float(target, () => target.color.a, a => target.color = new Color(target.color.r, target.color.g, target.color.b, a), endValue, duration);
         }
 
         public static Tweener DOFade(this Graphic target, float endValue, float duration)
         {
-            return new Tweener(target, () => new Vector3(target.color.a, 0), v => target.color = new Color(target.color.r, target.color.g, target.color.b, v.x), new Vector3(endValue, 0), duration);
+            return Float(target, () => target.color.a, a => target.color = new Color(target.color.r, target.color.g, target.color.b, a), endValue, duration);
         }
 
         public static Tweener DOFade(this CanvasGroup target, float endValue, float duration)
         {
-            return new Tweener(target, () => new Vector3(target.alpha, 0), v => target.alpha = v.x, new Vector3(endValue, 0), duration);
+            return Float(target, () => target.alpha, a => target.alpha = a, endValue, duration);
         }
 
         public static Tweener DOAnchorPosY(this RectTransform target, float endValue, float duration)
         {
-            return new Tweener(target, () => new Vector3(target.anchoredPosition.y, 0), v => target.anchoredPosition = new Vector2(target.anchoredPosition.x, v.x), new Vector3(endValue, 0), duration);
+            return Float(target, () => target.anchoredPosition.y, y => target.anchoredPosition = new Vector2(target.anchoredPosition.x, y), endValue, duration);
+        }
+
+        /// <summary>A float tweened as the x of a Vector3.</summary>
+        static Tweener Float(Component target, Func<float> getter, Action<float> setter, float endValue, float duration)
+        {
+            return new Tweener(target, () => new Vector3(getter(), 0), v => setter(v.x), new Vector3(endValue, 0), duration);
         }
     }
 }

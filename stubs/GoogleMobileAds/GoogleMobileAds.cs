@@ -5,13 +5,16 @@ using UnityEngine;
 
 namespace GoogleMobileAds.Api
 {
+    /// <summary>No SDK to start here: the calls do nothing.</summary>
     public static class MobileAds
     {
-        internal static string appId;
-        internal static bool pauseOnBackground;
+        public static void Initialize(string appId)
+        {
+        }
 
-        public static void Initialize(string appId) => MobileAds.appId = appId;
-        public static void SetiOSAppPauseOnBackground(bool pause) => pauseOnBackground = pause;
+        public static void SetiOSAppPauseOnBackground(bool pause)
+        {
+        }
     }
 
     public class AdRequest

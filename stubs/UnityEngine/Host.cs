@@ -153,10 +153,7 @@ namespace UnityEngine
             }
             foreach (var root in roots.Skip(first).ToList())
             {
-                if (root.activeInHierarchy)
-                {
-                    Activate(root);
-                }
+                Changed(root, false);
             }
         }
 
@@ -214,7 +211,21 @@ namespace UnityEngine
             }
         }
 
-        internal static void Activate(GameObject go)
+        /// <summary>Awake and OnEnable, or OnDisable, when the object's active-in-hierarchy state is no longer was.</summary>
+        internal static void Changed(GameObject go, bool was)
+        {
+            bool now = go.activeInHierarchy;
+            if (!was && now)
+            {
+                Activate(go);
+            }
+            else if (was && !now)
+            {
+                Deactivate(go);
+            }
+        }
+
+        static void Activate(GameObject go)
         {
             if (suspend > 0)
             {
@@ -236,7 +247,7 @@ namespace UnityEngine
             }
         }
 
-        internal static void Deactivate(GameObject go)
+        static void Deactivate(GameObject go)
         {
             foreach (var b in go.components.OfType<MonoBehaviour>().ToList())
             {

@@ -42,10 +42,7 @@ namespace UnityEngine
             {
                 Host.suspend--;
             }
-            if (copy.activeInHierarchy)
-            {
-                Host.Activate(copy);
-            }
+            Host.Changed(copy, false);
             return copy;
         }
 
@@ -161,15 +158,7 @@ namespace UnityEngine
         {
             bool was = activeInHierarchy;
             activeSelf = value;
-            bool now = activeInHierarchy;
-            if (!was && now)
-            {
-                Host.Activate(this);
-            }
-            else if (was && !now)
-            {
-                Host.Deactivate(this);
-            }
+            Host.Changed(this, was);
         }
 
         public T GetComponent<T>()
@@ -291,15 +280,7 @@ namespace UnityEngine
             {
                 position = world;
             }
-            bool now = gameObject.activeInHierarchy;
-            if (!was && now)
-            {
-                Host.Activate(gameObject);
-            }
-            else if (was && !now)
-            {
-                Host.Deactivate(gameObject);
-            }
+            Host.Changed(gameObject, was);
         }
 
         public IEnumerator GetEnumerator()
