@@ -142,7 +142,7 @@ namespace DG.Tweening
             for (int i = 0; i < items.Count; i++)
             {
                 var (at, tween, callback) = items[i];
-                if (at > position)
+                if (at > position || tween != null && tween.complete)
                 {
                     continue;
                 }
