@@ -88,7 +88,7 @@ public static class ActionUtil
     }
     public static void FadeOutUI(MonoBehaviour ctrl,GameObject obj, float duration, float delay = 0, bool activeAfterFade = true)
     {
-        FadeUI(ctrl,obj, duration, 0, 0);
+        FadeUI(ctrl,obj, duration, 0, delay);
         if (activeAfterFade == false)
         {
             // Deactivation waits duration plus delay so the fade can finish before the object is

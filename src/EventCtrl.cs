@@ -40,9 +40,7 @@ public class EventCtrl : MonoBehaviour
             myEvent.AddListener(listener);
         }
 		
-        // listener.Target is null for static methods, so this log line throws for a static
-        // listener.
-        Debug.Log("AddListener: " + eventName + " : " + listener.Target.ToString());
+        Debug.Log("AddListener: " + eventName + " : " + listener.Target);
     }
 	
     /// <summary>
@@ -58,7 +56,7 @@ public class EventCtrl : MonoBehaviour
             myEvent.RemoveListener(listener);
         }
 		
-        Debug.Log("RemoveListener: " + eventName + " : " + listener.Target.ToString());
+        Debug.Log("RemoveListener: " + eventName + " : " + listener.Target);
     }
 	
     /// <summary>

@@ -104,12 +104,14 @@ public class MenuGameOverCtrl : MenuBaseCtrl {
                 newCoin = prevCoin + 25;
             }
 
-            // Every tween moves the shared animCoins parent, not the child tran, and the first
-            // completion hides that parent.
-            sequence.Insert(i * 0.1f, animCoins.DOMove(animCoinTarget.position, 0.5f).OnComplete(() => {
+            // Each coin flies on its own; on arrival it is hidden and put back for the next reward.
+            Vector3 start = tran.position;
+            tran.gameObject.SetActive(true);
+            sequence.Insert(i * 0.1f, tran.DOMove(animCoinTarget.position, 0.5f).OnComplete(() => {
                 coinTxt.text = newCoin.ToString();
                 AudioCtrl.Instance.PlayEffect(AudioCtrl.Instance.rewardCoin);
-                animCoins.gameObject.SetActive(false);
+                tran.gameObject.SetActive(false);
+                tran.position = start;
             }));
             i++;
         }
@@ -206,6 +208,8 @@ public class MenuGameOverCtrl : MenuBaseCtrl {
 
     void ShowRewardBtn() {
         rewardBtnContainer.SetActive(true);     
+        rewardBtn.SetActive(true);
+        waitting.SetActive(false);
         btnsContainer.anchoredPosition = new Vector2(0, 0);
     }
 

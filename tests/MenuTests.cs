@@ -235,7 +235,10 @@ public class MenuTests : GameTest
         Play("tap Canvas/MenuTheme/Close");
 
         var battle = BattleCtrl.Instance;
-        Play("call Battle BattleCtrl.GameOver", "wait 1.1", "key escape", "wait 0.1");
+        Play("call Battle BattleCtrl.GameOver", "wait 1.1");
+        Assert.True(Active("Canvas/MenuGameOver/Container/RewardContainer/Reward"));
+        Assert.False(Active("Canvas/MenuGameOver/Container/RewardContainer/Waiting"));
+        Play("key escape", "wait 0.1");
         Assert.NotSame(battle, BattleCtrl.Instance);
         Assert.False(Active("Canvas/MenuGameOver"));
     }

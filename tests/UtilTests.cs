@@ -23,6 +23,8 @@ public class UtilTests : GameTest
 
         bool ran = false, scaled = false, faded = false;
         ActionUtil.FadeOutUI(ctrl, panel, 0.2f, 0, false);
+        var late = new GameObject("Late", typeof(RectTransform), typeof(Image));
+        ActionUtil.FadeOutUI(ctrl, late, 0.1f, 0.2f);
         ActionUtil.MoveXUI(ctrl, panel, 50, 0.2f);
         ActionUtil.ScaleUI(ctrl, label, Vector3.one * 2, 0.1f, 2);
         ActionUtil.Scale(ctrl, sprite, Vector3.one * 3, 0.1f, () => scaled = true);
@@ -31,10 +33,12 @@ public class UtilTests : GameTest
         ActionUtil.RunAction(ctrl, 0.3f, () => ran = true);
         Play("wait 0.1");
         Assert.False(ran);
+        Assert.Equal(1, late.GetComponent<Image>().color.a);
         Play("wait 0.3");
         Assert.True(ran && scaled && faded);
         Assert.Equal(0, panel.GetComponent<Image>().color.a);
         Assert.False(panel.activeSelf);
+        Assert.Equal(0, late.GetComponent<Image>().color.a);
         Assert.Equal(50, panel.GetComponent<RectTransform>().anchoredPosition.x);
         Assert.Equal(1, label.transform.localScale.x, 3);
         Assert.Equal((3f, 4f), (sprite.transform.localScale.x, sprite.transform.position.x));
